@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Slows the runner for a tutorial by lowering ROLE_SPEED.
+/// </summary>
+public class GuideSlowTrigger : BaseTriggerBox
+{
+    public override void Initialize()
+    {
+        base.Initialize();
+    }
+
+    public override void TriggerEnter(Ball ball)
+    {
+        // The first step down happens at once; the rest come from slowSpeed.
+        GameController.ROLE_SPEED--;
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.ChangeAnimation, "SlowRun");
+    	// Invoke runs once, so slowSpeed runs only once per entry and CancelInvoke has nothing
+    	// left to cancel.
+    	Invoke("slowSpeed",0.1f);		
+    }
+
+    void slowSpeed()
+    {
+        // Bounds check still falls through to the decrement below.
+        if(GameController.ROLE_SPEED >= 5f || GameController.ROLE_SPEED <= 1 )
+        {
+            CancelInvoke("slowSpeed");
+        }
+
+        GameController.ROLE_SPEED--;
+    }
+
+    public override void TriggerExit(Ball ball)
+    {
+    }
+}

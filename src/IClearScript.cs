@@ -1,0 +1,13 @@
+using UnityEngine;
+using com.ootii.Messages;
+
+/// <summary>
+/// Has no parameters; implementers release only what they hold themselves.
+/// </summary>
+public interface IClearScript
+{
+    /**
+     * 切换场景时清理资源
+     */
+    void OnClearScript();
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using XFrame.Modules.Pool;
+using com.ootii.Messages;
+public interface ITriggerPlayer
+{
+
+    void AddTriggerListener();
+    void RemoveTriggerListener();
+
+    /// <summary>
+    /// Takes no arguments; no trigger context is passed to the implementer.
+    /// </summary>
+    void OnTriggerPlay();
+}
