@@ -1,5 +1,5 @@
 using UnityEngine;
-using User;
+using TileMap = User.TileMap;
 
 /// <summary>
 /// Every hook is empty, so subclasses override only those they need.

@@ -50,6 +50,8 @@ public class GameApp : StateContainer
         view_mgr.RegisterViewModule(new PassLevelViewModule(), ViewLayer.VL_NORMAL, MutexType.NONE_MUTEX);
         view_mgr.RegisterViewModule(new GuideViewModule(), ViewLayer.VL_NORMAL, MutexType.NONE_MUTEX);
         view_mgr.RegisterViewModule(new GamePlayingViewModule(), ViewLayer.VL_NORMAL, MutexType.NONE_MUTEX); 
+        view_mgr.RegisterViewModule(new ExitViewModule(), ViewLayer.VL_NORMAL, MutexType.NONE_MUTEX);
+        view_mgr.RegisterViewModule(new ToScoreViewModule(), ViewLayer.VL_NORMAL, MutexType.NONE_MUTEX);
     }
 
     void RegisterAllState()

@@ -1,21 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// No explicit values: inserting a member shifts every later state's integer.
-/// </summary>
-public enum GameState
-{
-    GAME_INIT,
-    GAME,
-    // 游戏结束
-    GAME_END,
-    // 游戏重置
-    GAME_RESET,
-    GAME_PAUSE,
-    GAME_CONTINUE,
-    GAME_GUIDE
-}
-
 public enum BallState
 {
     NULL,
@@ -43,7 +27,8 @@ public enum CameraFollowType
     Camera_PosFollow,
     // 相机位置和旋转跟随小球
     Camera_PosRotFollow,
-    Camera_PathFollow
+    Camera_PathFollow,
+    Camera_None
 }
 
 public enum DoorTransferState

@@ -1,6 +1,4 @@
 using UnityEngine;
-using XFrame.Modules.Pool;
-using com.ootii.Messages;
 public interface ITriggerPlayer
 {
 

@@ -49,7 +49,7 @@ public class PathTrigger : BaseTriggerBox
     public override void TriggerEnter(Ball ball)
     {
         // The END state ignores further entries, so each box works only once.
-        if (_state == TransferState.EMPTY)
+        if (_state == TransferState.NONE)
         {
             BezierPathData bpd = new BezierPathData(_model , data.m_speed);
 

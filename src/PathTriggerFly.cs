@@ -94,7 +94,7 @@ public class PathTriggerFly : BaseTriggerBox
 
     public override void TriggerEnter(Ball ball)
     {
-        if (_state == TransferState.EMPTY)
+        if (_state == TransferState.NONE)
         {
             BezierPathData bpd = new BezierPathData(_model, m_speed);
 
