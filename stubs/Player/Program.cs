@@ -73,7 +73,7 @@ public static class Program
                 EngineLoop.Step();
                 break;
             case "click":
-                Console.WriteLine(UICamera.Click(arg) ? "clicked " + arg : "no active object " + arg);
+                Click(arg);
                 EngineLoop.Step();
                 break;
             case "screen":
@@ -89,6 +89,20 @@ public static class Program
                 break;
         }
         return !Application.isQuitRequested;
+    }
+
+    // A click's handler runs outside the frame loop; like the engine, the host logs what it throws and carries on.
+    static void Click(string name)
+    {
+        try
+        {
+            Console.WriteLine(UICamera.Click(name) ? "clicked " + name : "no active object " + name);
+        }
+        catch (Exception e)
+        {
+            EngineLoop.ScriptExceptions.Add(e);
+            Debug.LogException(e);
+        }
     }
 
     public static void Frames(int count)
