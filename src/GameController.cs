@@ -119,11 +119,16 @@ public class GameController : MonoBehaviour
 			break;
 		case GameState.GAME_PAUSE:
 			EventDispatcher.Instance.InvokeTrigger(EventNameList.SwtichBallState, BallState.Pause);
+			MusicController.PauseMusic();
 			break;
 		case GameState.GAME_CONTINUE:
 			// Continue is not kept as a state of its own; it becomes GAME again so Update resumes
-			// the per-frame loop.
+			// the per-frame loop, and the paused ball and music go on from where they stopped.
 			m_curState = GameState.GAME;
+			if (m_ball.CurrentState == BallState.Pause) {
+				m_ball.GuideEnd();
+				MusicController.ContinuePlay();
+			}
 			break;
 		case GameState.GAME_GUIDE:
 			// The guide only pauses music and camera; GuideHandle resumes them when the player
@@ -135,7 +140,7 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reports the finished level to analytics as a completion when progress is at least 100,
+	/// Reports the finished level to analytics as a completion when progress (0..1) is full,
 	/// otherwise as a failure.
 	/// </summary>
 	private void GameEndReport()
@@ -143,14 +148,14 @@ public class GameController : MonoBehaviour
 		var selectLevelDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule> (DataNames.SelectLevelDataModule);
 		var levelData = selectLevelDataModule.GetLevelDataByCurId ();
 
-		if (levelData.levelTempProgress >= 100.0f) {
+		if (levelData.levelTempProgress >= 1.0f) {
 			UmengUtils.m_builder.FinishLevel(levelData.LevelID);
 		} else {
 			UmengUtils.m_builder.FailLevel(levelData.LevelID);
 		}
 
         // Only levels 1 and 2 send a percent event. The value is progress times 100, truncated, so
-        // a progress of 37.25 sends "3725".
+        // a progress of 0.3725 sends "37".
         switch (levelData.LevelID) {
 		case 1:
 			UmengUtils.m_builder.SendMessageByID(GAEventType.LEVEL0PERCENT, ((int)(levelData.levelTempProgress*100)).ToString());
@@ -194,6 +199,8 @@ public class GameController : MonoBehaviour
 
 		CAMERA_ROTAIION = sceneData.CameraRotation;
 		CAMERA_MODEINDEX = sceneData.CameraModeIndex;
+		// A run that ended inside a guide's slow stretch leaves the static speed lowered.
+		ROLE_SPEED = 5.0f;
 
 
 
@@ -272,6 +279,9 @@ public class GameController : MonoBehaviour
 	}
 
 	private void GetCollect(object eventdata) {
+		// A coin sends no payload; DangerTipTrigger's colliders share this event and collect nothing.
+		if (eventdata != null)
+			return;
 		SelectLevelDataModule selectLevelDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule> (DataNames.SelectLevelDataModule);
 		SelectLevelData levelData = selectLevelDataModule.GetLevelDataByCurId();
 		levelData.SetCollect (1);
@@ -381,6 +391,10 @@ public class GameController : MonoBehaviour
 		if(Ball.theBall.CurrentState == BallState.CrashDie || Ball.theBall.CurrentState == BallState.DropDie
 			|| Ball.theBall.CurrentState == BallState.Stumbledeath)
 			return;
+		// Acting on a turn or jump tile answers the guide's hint, so its hand goes; one left open
+		// would send GuideHandle (back to GAME) when clicked after the run.
+		if (HandleTile is Tile_TurnDirection || HandleTile is Tile_NormalJump || HandleTile is Tile_JumpToPoint)
+			Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.GUIDE_VIEW);
 		// A turn tile ends any guide slow-down, resets speed to 5 and hides the tile's marker
 		// before the ball turns.
 		if(HandleTile != null && HandleTile is Tile_TurnDirection) {
