@@ -24,7 +24,8 @@ public class GameStartViewModule : EventObserver, Module, ViewModule,ILanguage
 
     public GameObject OnCreate()
     {
-        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/MainUI")) as GameObject;
+        // MainUI now holds the newer start screen (GameNewStartViewModule); this older screen has its own.
+        m_gameobject = GameObject.Instantiate(ResourcesManager.Load<GameObject>("Prefab/UI/GameStartUI")) as GameObject;
         Dictionary<string, GameObject> t_dic = ViewTools.collectAllGameObjects(m_gameobject);
         Opition = t_dic["Opition"];
         HandleSprite = t_dic["HandleSprite"];

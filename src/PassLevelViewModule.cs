@@ -56,6 +56,7 @@ public class PassLevelViewModule : EventObserver , Module , ViewModule,ILanguage
 		UIEventListener.Get (LeftSelectBtn).onClick = LeftSelectBtnClick;		
 		UIEventListener.Get (SharedButton).onClick = SharedButtonClick;
 		UIEventListener.Get (NextLevelButton).onClick = NextLevelButtonClick;
+		UIEventListener.Get (ReturnButton).onClick = ReturnButtonClick;
 
         return m_gameobject;
     }

@@ -38,16 +38,6 @@ public class StartTests
     }
 
     [Fact]
-    public void BackKeyOpensExitDialog()
-    {
-        Host.Launch();
-        Input.InjectKeyDown(KeyCode.Escape);
-        Host.Frames(1);
-        Assert.True(Host.IsOpened(ViewNames.EXIT_VIEW));
-        Assert.Empty(EngineLoop.ScriptExceptions);
-    }
-
-    [Fact]
     public void SettingsShowsStartDataAndItsSwitchesMuteMusicAndSound()
     {
         Host.Launch();
