@@ -12,6 +12,8 @@ public  class BrushBufferScript
     public static int BufferedRowNum = 70;
     public static List<User.TileMap.BrushBufferData> CreateBrushBufferData(User.TileMap.TileMapScripTable tileMapScripTable)
     {
+        // Each table is counted afresh: the search lists and counts of an earlier call are dropped.
+        PathGroup.Clear(); EndPathGroup.Clear(); BranchGroup.Clear(); bufferData.Clear();
         // The first grid is taken as the root, so m_gridDatas must not be empty.
         User.TileMap.GridData rootGridData = tileMapScripTable.m_gridDatas[0];
         PathGroup.Add(new PathData(rootGridData));

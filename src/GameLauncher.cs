@@ -38,6 +38,10 @@ public class GameLauncher : MonoBehaviour
             UI3DCamera = new GameObject("UI3DCamera").AddComponent<Camera>();
         }
 
+        if (midiTxtName != string.Empty)
+        {
+            gameObject.AddComponent<MidiDataController>();
+        }
         m_gameApp = new GameApp();
         m_gameApp.Starup();
         m_viewsMessageController = new ViewsMessageController();

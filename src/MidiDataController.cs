@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using SonicBloom.Koreo;
 
+[RequireComponent(typeof(AudioSource))]
 public class MidiDataController : MonoBehaviour
 {
 
@@ -23,6 +24,10 @@ public class MidiDataController : MonoBehaviour
     /// Shared by every spawn path and never cleared in this class, so markers build up across runs.
     /// </summary>
     private static List<MidiData> m_AllMidiDatas = new List<MidiData>();
+    /// <summary>
+    /// The table built last (after the chart's last timing, or on ExportMidiTable).
+    /// </summary>
+    public static MidiMapScripTable m_midiMapScripTable;
 
     private static bool m_isFinish = false;
     //加载谱面数据
@@ -39,6 +44,7 @@ public class MidiDataController : MonoBehaviour
             _audioStageData = AudioStageData.ReadTxt(fileContent);
 
             m_isFinish = false;
+            m_index = 0;
         }
 
 
@@ -89,6 +95,8 @@ public class MidiDataController : MonoBehaviour
                 MidiMapScripTable _mapScripTable = ScriptableObject.CreateInstance<MidiMapScripTable>();
                 // The table holds the same list object, so later markers also show up in it.
                 _mapScripTable.m_gridDatas = m_AllMidiDatas;
+                m_midiMapScripTable = _mapScripTable;
+                Debug.Log("MidiMapScripTable: " + m_AllMidiDatas.Count + " markers");
 
     }
 
@@ -117,5 +125,19 @@ public class MidiDataController : MonoBehaviour
     void BeginGame(object obj)
     {
         GetComponent<AudioSource>().Play();
+        // A run starts when the ball is set moving: the chart is read again and recording starts over.
+        if (obj is BallState && (BallState)obj == BallState.Move)
+        {
+            LoadMap();
+        }
+    }
+
+    // The chart's timings are checked once a frame while the level is played.
+    void LateUpdate()
+    {
+        if (_audioStageData != null && GameController.m_gameControl != null && GameController.m_gameControl.CurState == GameState.GAME)
+        {
+            Update();
+        }
     }
 }

@@ -85,7 +85,7 @@ public static class Program
             case "quit":
                 return false;
             default:
-                Console.WriteLine("unknown line: " + line);
+                if (!EditorLines.Run(words[0], arg)) Console.WriteLine("unknown line: " + line);
                 break;
         }
         return !Application.isQuitRequested;
