@@ -727,6 +727,16 @@ public class Ball : MonoBehaviour
             transform.position = pos;
             followBallTransform.position = transform.position;
         }
+        else if (CurrentState == BallState.Collect)
+        {
+            // A long press carries the ball to the path node that LongPressMove recorded.
+            transform.position = Vector3.MoveTowards(transform.position, _pos, GameController.ROLE_SPEED * Time.deltaTime);
+        }
+        else if (CurrentState == BallState.SpeedJump)
+        {
+            // The jump block launches the ball along the facing it gave, at the block's speed.
+            transform.position += transform.forward * speed * Time.deltaTime;
+        }
 
         if (m_update != null)
         {

@@ -368,6 +368,8 @@ public class GameController : MonoBehaviour
 		if(Input.GetMouseButtonDown(0)) {
 			HandlerTile(false);
 		}
+		// The button held down is a long press until it is let go.
+		EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, Input.GetMouseButton(0));
 
 	}
 
@@ -382,6 +384,9 @@ public class GameController : MonoBehaviour
 				HandlerTile(false);
 			}
 		}
+		// A touch held down is a long press until it is let go.
+		EventDispatcher.Instance.InvokeTrigger(EventNameList.LongPress, Input.touchCount == 1
+			&& Input.GetTouch(0).phase != TouchPhase.Ended && Input.GetTouch(0).phase != TouchPhase.Canceled);
 	}
 
 	#region  处理方案

@@ -111,9 +111,9 @@ public class PathTrigger_LongPress : BaseTriggerBox
             isReach = false;
         }
 
-        // Freezes the runner the first time a tile is under it; every frame after that clears
-        // isKinematic again.
-        if (Ball.theBall.CurrentTile != null && !_isDrop)
+        // Freezes the runner the first time a tile is under it after the press has carried it and
+        // let it go; every frame after that clears isKinematic again.
+        if (Ball.theBall.CurrentTile != null && !_isDrop && index > 0 && Ball.theBall.CurrentState != BallState.Collect)
         {
             _isDrop = !_isDrop;
             Ball.theBall.GetComponent<Rigidbody>().useGravity = false;

@@ -134,11 +134,12 @@ public static class RevertMap
         go.transform.localPosition = new Vector3(point.x * CellSize, 0f, point.y * CellSize) + substanceData.m_offset;
         go.transform.localRotation = Quaternion.Euler(substanceData.m_rotation);
         BaseElement element = go.GetComponent(brushData.m_typeClass) as BaseElement;
-        // A brush prefab that carries its own element keeps it (brush 64 is listed as
-        // Tile_MoveAllDir, its prefab holds Tile_JumpToPoint); the listed type is added otherwise.
+        // A brush prefab that carries its own element, on its root or on a child, keeps it (brush
+        // 64 is listed as Tile_MoveAllDir, its prefab holds Tile_JumpToPoint; the long-press path's
+        // element is its child "RootPath"); the listed type is added otherwise.
         if (element == null)
         {
-            element = go.GetComponent<BaseElement>();
+            element = go.GetComponentInChildren<BaseElement>();
         }
         if (element == null)
         {

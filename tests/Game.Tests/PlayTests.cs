@@ -399,6 +399,129 @@ public class PlayTests
         Assert.True(RunUntil(() => Game.m_curState == GameState.GAME_END, 100));
     }
 
+    static Animator AnimatorOf(BaseElement element)
+    {
+        return element.GetComponentInChildren<Animator>();
+    }
+
+    [Fact]
+    public void LevelTwoPlaysEveryElementKindByTapsAndAHoldToThePass()
+    {
+        StartLevel(2);
+        Transform ball = TheBall.transform;
+        Act();
+        // The flying companion is caught at its "Trigger", carried, and let go at "Endcollider".
+        TriggerFly fly = Element<TriggerFly>();
+        Transform companion = fly.transform.Find("Trigger");
+        Assert.True(RunUntil(() => companion.parent == ball));
+        Assert.True(fly.PathPreafab.activeSelf);
+        Assert.True(RunUntil(() => companion.parent == null));
+        Assert.Equal("play", AnimatorOf(Element<Trigger_Scene1Anim>()).CurrentState);
+        Tile_CycleLR cycle = Element<Tile_CycleLR>();
+        Assert.NotEqual(cycle.StartLocalPos.x, cycle.transform.localPosition.x);
+
+        // The scenery moves off, the rock falls beside the path, the tile rises into the gap under the
+        // ball, the stone lifts out of its way.
+        Transform rock = Element<Enemy_DropRock>().transform.Find("model");
+        Assert.Equal(4f, rock.localPosition.y, 3);
+        Assert.True(RunUntil(() => Element<Trigger_MoveAllDirByTrigger>().transform.Find("model").localPosition.y < -2.99f));
+        Tile_MoveAllDirByDistance rising = Element<Tile_MoveAllDirByDistance>();
+        Assert.True(RunUntil(() => TheBall.CurrentTile == rising));
+        Assert.Equal(0f, rock.localPosition.y, 3);
+        Assert.InRange(rising.transform.localPosition.y, -0.01f, 0.05f);
+        Transform stone = Element<Enemy_MoveAllDirByDistance>().transform;
+        Assert.True(RunUntil(() => ball.position.z > stone.position.z));
+        Assert.Equal(2.9f, stone.localPosition.y, 3);
+        Assert.Equal(BallState.Move, TheBall.CurrentState);
+
+        // The camera takes its path; the curve carries the ball round to run left; the chomper snaps at the turn.
+        Assert.True(RunUntil(() => Game.m_cameraManager.m_cameraController.ActiveMotor.Name == "RotationByPath"));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.AutoMove));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move));
+        Assert.Equal(TurnDirection.LEFT, TheBall.roleMoveDir);
+        Act();
+        Assert.Equal("attack", AnimatorOf(Element<Enemy_Anim>()).CurrentState);
+        Assert.True(RunUntil(() => Game.m_cameraManager.m_cameraController.ActiveMotor.Name == "3rd Person Fixed"));
+
+        // Hanging from its companion, the ball flies over the next gap.
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.AutoMove));
+        Assert.Same(Element<PathTriggerFly>().transform.Find("Trigger"), TheBall.flyBirdTrans);
+        Assert.False(Game.isFly);
+        Assert.True(RunUntil(() => ball.position.y > 0.5f));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move));
+        Assert.True(Game.isFly);
+
+        // Held, the long press carries the ball over the last gap, the glow-worm with it.
+        Input.SetHeld(true);
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Collect));
+        GameObject worm = GameObject.Find("GlowWorm(Clone)");
+        Assert.Same(ball, worm.transform.parent);
+        Assert.True(RunUntil(() => ball.position.y > 0.5f));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move));
+        Assert.False(worm.activeSelf);
+        Input.SetHeld(false);
+
+        // The jump block launches the ball up onto the ledge, where the level passes.
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.SpeedJump));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move));
+        Assert.InRange(ball.position.y, 0.65f, 0.8f);
+        Assert.True(RunUntil(() => Game.m_curState == GameState.GAME_END));
+        Assert.Equal(BallState.Move, TheBall.CurrentState);
+        Assert.Equal(1f, LevelData.levelTempProgress);
+        Assert.Empty(EngineLoop.ScriptExceptions);
+
+        // By itself the ball plays it to the pass as well.
+        StartLevel(2, auto: true);
+        Assert.True(RunUntil(() => Game.m_curState == GameState.GAME_END));
+        Assert.Equal(1f, LevelData.levelTempProgress);
+        Assert.Empty(EngineLoop.ScriptExceptions);
+    }
+
+    // Level 2 up to the long-press path, by taps.
+    static void RunToTheLongPressPath()
+    {
+        StartLevel(2);
+        Act();
+        Act();
+        Assert.True(RunUntil(() => TheBall.transform.position.z > 8f + 42f));
+    }
+
+    [Fact]
+    public void AHeldTouchCarriesTheBallAlongTheLongPressPathAndLettingGoLandsIt()
+    {
+        RunToTheLongPressPath();
+        Input.SetHeld(true);
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Collect));
+        Assert.True(RunUntil(() => TheBall.transform.position.y > 0.4f));
+        Assert.Equal(-5f, TheBall.transform.position.x, 4);
+        // Let go over the gap: it lands from the path, and with no tile under it drops.
+        Input.SetHeld(false);
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move, 3));
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.DropDie, 9));
+
+        // Let go over the far tiles: it lands and runs on.
+        RunToTheLongPressPath();
+        Input.SetHeld(true);
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Collect && TheBall.transform.position.z > 8f + 48f));
+        Input.SetHeld(false);
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.Move, 3));
+        float z = TheBall.transform.position.z;
+        Host.Frames(6);
+        Assert.Equal(BallState.Move, TheBall.CurrentState);
+        Assert.Equal(z + 0.5f, TheBall.transform.position.z, 3);
+    }
+
+    [Fact]
+    public void MissingTheTurnRunsTheBallIntoTheChomperThatSnapsAndKillsIt()
+    {
+        StartLevel(2);
+        Act();
+        Assert.True(RunUntil(() => TheBall.CurrentState == BallState.CrashDie));
+        Assert.Equal("attack", AnimatorOf(Element<Enemy_Anim>()).CurrentState);
+        Assert.InRange(TheBall.transform.position.x, -5.3f, -5.1f);
+        Assert.True(RunUntil(() => Game.m_curState == GameState.GAME_END, 100));
+    }
+
     // Rules the jobs rest on.
 
     [Fact]
