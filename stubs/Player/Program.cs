@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using com.ootii.Cameras;
 
 public static class Program
 {
@@ -161,7 +162,16 @@ public static class Program
             Ball ball = go.GetComponentInChildren<Ball>();
             if (ball != null)
             {
-                return "ball " + ball.transform.position + " " + ball.CurrentState;
+                // Also what the ball carries (besides its own model and camera point) and the camera's motor.
+                List<string> carried = new List<string>();
+                for (int i = 0; i < ball.transform.childCount; i++)
+                {
+                    Transform child = ball.transform.GetChild(i);
+                    if (child.gameObject.activeSelf && child.name != "model" && child.name != "CameraFollowTransform") carried.Add(child.name);
+                }
+                CameraController camera = GameController.m_gameControl ? GameController.m_gameControl.m_cameraManager.m_cameraController : null;
+                return "ball " + ball.transform.position + " " + ball.CurrentState + (carried.Count > 0 ? " carrying " + string.Join(", ", carried) : "")
+                    + (camera && camera.ActiveMotor ? " camera " + camera.ActiveMotor.Name : "");
             }
         }
         return "no ball";
