@@ -14,7 +14,7 @@ public class BallAutoPathTest : MonoBehaviour
             childs.Add(transform.GetChild(i));
         }
 
-        if (childs != null && childs.Count > 0)
+        if (childs != null && childs.Count > 1)
         {
             // Children of this object are the guide points, taken in hierarchy order, so
             // reordering children reshapes the curve.

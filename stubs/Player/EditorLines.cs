@@ -116,11 +116,6 @@ public static class EditorLines
         manager.CreatePool();
         MapController controller = MapController.Builder();
         controller.LoadMap(mapName);
-        if (controller.m_tilesData.Count < 20)
-        {
-            UnityEngine.Object.DestroyImmediate(controller.gameObject);
-            throw new ArgumentException("the map controller starts with 20 tiles; Maps/" + mapName + " has " + controller.m_tilesData.Count);
-        }
         controller.CreateBeginningTiles();
         controller.m_isListen = true;
         Console.WriteLine("placed " + controller.m_tiles.Count + " of " + controller.m_tilesData.Count + " tiles");

@@ -33,10 +33,14 @@ public class EditorTests
         DrawStartAudioLine line = new DrawStartAudioLine();
         bool finished = false;
         line.LoadAsync(Resources.Load<AudioClip>("Maps/Beats"), () => finished = true);
+        // Silence is found whatever the culture's text for NaN.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
         for (int steps = 0; !finished && steps < 100; steps++)
         {
             line.OnUpdate();
         }
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         AudioStageData chart = AudioStageData.ReadTxt(AudioStageData.WriteTxt(line.m_audioStageData));
         Assert.Equal(new[] { 2000, 22000, 42000 }, chart.m_indexs);
         Assert.Equal(3, chart.m_indexsCount);
@@ -59,7 +63,7 @@ public class EditorTests
         }
         Assert.Equal(new[] { 0f, 2.25f, 24.75f, 47.25f }, editor.m_tiles.Select(t => (float)System.Math.Round(t.transform.localPosition.z, 2)));
         Assert.Equal("3", editor.m_tiles[3].m_textMesh.text);
-        Assert.Equal(90, editor.m_drawAudioLine.m_positions.Count);
+        Assert.Equal(96, editor.m_drawAudioLine.m_positions.Count);
         editor.Save(savedFile);
         AudioStageData saved = AudioStageData.ReadTxt(File.ReadAllText(savedFile));
         Assert.Equal(new[] { 2000, 22000, 42000 }, saved.m_indexs.Select(i => (i + 5) / 10 * 10));
@@ -80,7 +84,7 @@ public class EditorTests
         controller.LoadMap("Demo");
         controller.CreateBeginningTiles();
         controller.m_isListen = true;
-        Assert.Equal(24, controller.m_tilesData.Count);
+        Assert.Equal(25, controller.m_tilesData.Count);
         Assert.Equal(20, controller.m_tiles.Count);
         // Tile 0 ends at the first beat, 2.25 units down the road: 15 frames at 9 units a second.
         for (int i = 0; i < 15; i++)
@@ -100,6 +104,14 @@ public class EditorTests
         Assert.True(Quaternion.Angle(controller.transform.rotation, manager.GetQuaternionByDirection(controller.m_tiles[1].m_direction)) < 0.01f);
         controller.Refresh();
         Assert.Equal(2, manager.m_poolData[PrefabName.X3].m_open.Count);
+
+        // A song with fewer than 20 onsets places all of its tiles.
+        string shortMap = Path.Combine(Application.dataPath, "Resources", "Maps", "Short.txt");
+        File.WriteAllText(shortMap, "{\"m_audioLength\":6000,\"m_maxIndex\":48000,\"m_indexs\":[2000,22000,42000],\"m_indexsCount\":3}");
+        controller.LoadMap("Short");
+        File.Delete(shortMap);
+        controller.CreateBeginningTiles();
+        Assert.Equal(4, controller.m_tiles.Count);
     }
 
     [Fact]
@@ -170,6 +182,13 @@ public class EditorTests
         MidiMapScripTable built = MidiDataController.m_midiMapScripTable;
         EventDispatcher.Instance.InvokeTrigger(EventNameList.ExportMidiTable, null);
         Assert.NotSame(built, MidiDataController.m_midiMapScripTable);
+        // A second run reads the chart again and records it from its first timing.
+        Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventNames.GameOver));
+        Host.Frames(100);
+        Host.Click("Restart");
+        Host.Tap();
+        Host.Frames(90);
+        Assert.Equal(8, MidiDataController.m_midiMapScripTable.m_gridDatas.Count);
         Assert.Empty(EngineLoop.ScriptExceptions);
     }
 

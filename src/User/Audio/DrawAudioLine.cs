@@ -46,7 +46,7 @@ namespace User.Audio
             // Nothing is scanned here; the first 5000-sample window runs on the next OnUpdate.
             m_onAsync = () =>
             {
-                Wait(m_samples, 0, 5000, 5000, m_samples.Length, speed);
+                Wait(m_samples, 0, Mathf.Min(5000, m_samples.Length), 5000, m_samples.Length, speed);
             };
         }
         /// <summary>
@@ -88,7 +88,7 @@ namespace User.Audio
         /// <param name="maxLength">音频数据最大长度</param>
         private void Wait(float[] samples, int start, int end, int clamp,int maxLength, MapController.MoveSpeed speed = null)
         {
-            if (end < maxLength)
+            if (start < maxLength)
             {
                 float yValue = 0;
                 // With a speed the stride is 500 samples and points lie along the road length;
@@ -99,7 +99,7 @@ namespace User.Audio
                     // Log of zero gives negative infinity and log of a negative sample gives NaN;
                     // both are zeroed below.
                     yValue = Mathf.Abs(Mathf.Log(Mathf.Log(samples[i]) + 10f)); // 让音频数据归一化
-                    if (yValue.ToString() == "-Infinity" || yValue.ToString() == "NaN")
+                    if (float.IsNegativeInfinity(yValue) || float.IsNaN(yValue))
                         yValue = 0;
                     if (speed != null)
                     {
@@ -125,7 +125,7 @@ namespace User.Audio
             }
             else
             {
-                // Runs when a window's end reaches maxLength; the finished callback is cleared so
+                // Runs when a window's start reaches maxLength; the finished callback is cleared so
                 // it fires at most once.
                 m_currentIndex = end;
                 if (m_onfinished != null)

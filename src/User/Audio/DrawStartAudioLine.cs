@@ -51,7 +51,7 @@ namespace User.Audio
             m_onfinished = onFinished;
             m_onAsync = () =>
             {
-                Wait(m_samples, 0, 5000, 5000, m_samples.Length);
+                Wait(m_samples, 0, Mathf.Min(5000, m_samples.Length), 5000, m_samples.Length);
             };
         }
         /// <summary>
@@ -95,14 +95,15 @@ namespace User.Audio
         /// <param name="maxLength">音频数据最大长度</param>
         private void Wait(float[] samples, int start, int end, int clamp, int maxLength)
         {
-            if (end < maxLength)
+            if (start < maxLength)
             {
                 float yValue = 0;
+                bool onset = false;
                 // Every 40th sample is tested for sound.
                 for (int i = start; i < end; i += 40)
                 {
                     yValue = Mathf.Abs(Mathf.Log(Mathf.Log(samples[i]) + 10f)); // 让音频数据归一化
-                    if (yValue.ToString() == "-Infinity" || yValue.ToString() == "NaN")
+                    if (float.IsNegativeInfinity(yValue) || float.IsNaN(yValue))
                     {
                         yValue = 0;
                         m_start = false;
@@ -120,6 +121,7 @@ namespace User.Audio
                         {
                             m_positions.Add(new Vector3(i * 0.001f, yValue * 10, 0));
                             m_audioStageData.m_indexs.Add(i);
+                            onset = true;
                             break;
                         }
                     }
@@ -129,7 +131,7 @@ namespace User.Audio
                 // After an onset the next window is moved 13000 samples plus one clamp ahead, so
                 // close onsets are skipped. From start 0 and end 5000 with clamp 5000 the next
                 // window is 18000 to 23000.
-                if (m_start)
+                if (onset)
                 {
                     _start = Mathf.Min(start + 13000 + clamp, samples.Length);
                     _end = Mathf.Min(end + 13000 + clamp, samples.Length);

@@ -82,13 +82,12 @@ namespace User.Audio
                 float frontLength = GetTileLength(m_moveSpeed.GetMinuteSpeed(), 0, GetMinute(audioStageData.m_indexs[0], audioStageData.m_maxIndex, audioStageData.m_audioLength));
                 TileData tileData = new TileData(PrefabName.X3, Direction.BOTTOM, frontLength, 0);
                 m_tilesData.Add(tileData);
-                for (int i = 1; i < audioStageData.m_indexsCount; i++)
+                for (int i = 1; i <= audioStageData.m_indexsCount; i++)
                 {
                     float minutestart = GetMinute(audioStageData.m_indexs[i - 1], audioStageData.m_maxIndex, audioStageData.m_audioLength);
                     float minuteend = 0;
-                    // The last tile runs to the clip length in milliseconds instead of to a next
-                    // onset.
-                    if (i >= audioStageData.m_indexsCount - 1)
+                    // The last tile runs from the last onset to the clip length in milliseconds.
+                    if (i >= audioStageData.m_indexsCount)
                     {
                         minuteend = audioStageData.m_audioLength;
                     }
@@ -108,9 +107,8 @@ namespace User.Audio
         }
         public void CreateBeginningTiles()
         {
-            // Needs at least 20 tile records, or indexing fails; the rest are spawned one by one
-            // from SetCurrentTile.
-            for (int i = 0; i < 20; i++)
+            // Up to 20 tile records are placed; the rest are spawned one by one from SetCurrentTile.
+            for (int i = 0; i < 20 && i < m_tilesData.Count; i++)
             {
                 TransformData transformData = GetMapManager.GetTransformDataByDirection(transform, m_tilesData[i].m_direction, 4.1f, m_tilesData[i].m_frontLength);
                 m_tiles.Add(GetMapManager.CreateTileByPrefabName(m_tilesData[i].m_prefabName, m_tilesData[i].m_direction, transformData, m_tilesData[i].m_occupied, m_tilesData[i].m_index));
@@ -291,9 +289,9 @@ namespace User.Audio
             }
             public float GetMinuteSpeed()
             {
-                // This reduces to m_speed / 1000: 1/dt times speed/1000 times dt. At speed 9 it is
-                // 0.009 units per millisecond, whatever the frame time.
-                return GetMinuteSpeedFromSpeed(m_speed) * Time.deltaTime;
+                // m_speed / 1000: at speed 9 it is 0.009 units per millisecond, whatever the frame
+                // time (also when it is zero).
+                return GetMinuteSpeedFromSpeed(m_speed);
             }
             public float GetMoveSpeed()
             {
@@ -302,7 +300,7 @@ namespace User.Audio
             }
             private float GetMinuteSpeedFromSpeed(float speed)
             {
-                return 1 / Time.deltaTime * speed / 1000;
+                return speed / 1000;
             }
         }
     }

@@ -134,7 +134,7 @@ namespace User.TileMap
         {  18,new BrushData(18, "Brush/Level1/TriggerBox/CameraFollow_Path2-1", typeof(CameraFollow_Path))}, //触发区域，相机跟随，固定轨道上下 2-1
         {  19,new BrushData(19, "Brush/Level1/TriggerBox/CameraFollow_Path2-2", typeof(CameraFollow_Path))}, //触发区域，相机跟随，固定轨道上下 2-2
         {  20,new BrushData(20, "Brush/Level1/TriggerBox/CameraFollow_Path3-1", typeof(CameraFollow_Path))}, //触发区域，相机跟随，固定轨道上下 3-1
-         {  22,new BrushData(22, "Brush/Level1/TriggerBox/Trigger_FallingBlock2-3", typeof(CameraFollow_Path))}, //触发区域，下落方块 2-3
+         {  22,new BrushData(22, "Brush/Level1/TriggerBox/Trigger_FallingBlock2-3", typeof(TriggerFallingBlock))}, //触发区域，下落方块 2-3
          {  23,new BrushData(23, "Brush/Level1/TriggerBox/Trigger_FallingBlock1-1", typeof(TriggerFallingBlock))}, //触发区域，下落方块 1-1
          {  24,new BrushData(24, "Brush/Level1/TriggerBox/Trigger_FallingBlock1-2", typeof(TriggerFallingBlock))}, //触发区域，下落方块 1-2
           {  25,new BrushData(25, "Brush/Level1/TriggerBox/Trigger_FallingBlock2-1", typeof(TriggerFallingBlock))}, //触发区域，下落方块 2-1
