@@ -121,6 +121,11 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
     /// <param name="isOnOpenCallBack">根据当前是否为首次打开进行相应操作</param>
     void CreateSceneAndCamera(bool isOnOpenCallBack, int curLevelId)
     {
+        // CREATELEVEL with the level already shown keeps the existing scene.
+        if (!isOnOpenCallBack && m_showSceneId == curLevelId)
+        {
+            return;
+        }
         // Only the most recent scene is destroyed; m_sceneList keeps references to every scene
         // ever created.
         if (m_sceneList.Count > 0)
@@ -147,8 +152,7 @@ public class GameNewStartViewModule : EventObserver, Module, ViewModule, ILangua
         }
         else
         {
-            // Rebuilds only when the level differs from the one already shown, so CREATELEVEL with
-            // the same id keeps the existing scene.
+            // Rebuilds only when the level differs from the one already shown.
             if (m_showSceneId != curLevelId)
             {
                 GameObject.Destroy(m_scene);

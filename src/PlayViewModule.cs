@@ -69,6 +69,8 @@ public class PlayViewModule : EventObserver,Module, ViewModule
 
     void HomeClickHandler(GameObject obj)
     {
+        // A countdown still running must not continue the game that Home ends.
+        CoroutineManager.DestroyCoroutine(CoroutineManagerType.COUNTDOWN_TIME);
         Singleton<ViewModuleManager>.GetSingleton().CloseView(ViewNames.PLAY_VIEW);
         Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject((int)EventNames.GameOver));
     }

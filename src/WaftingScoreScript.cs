@@ -76,6 +76,8 @@ public class WaftingScoreScript : MonoBehaviour
                 m_tweenAlpha.ResetToBeginning();
                 m_tweenAlpha.PlayForward();
                 m_onUpdateEvent = RefreshPosition;
+                // A reused label gets its full show time: the earlier timer is stopped.
+                StopAllCoroutines();
                 StartCoroutine(Wait());
                 break;
             case WaftingScoreType.CLOSE:

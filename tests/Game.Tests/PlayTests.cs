@@ -366,9 +366,12 @@ public class PlayTests
         Assert.True(MusicController.BgAudioSource.isPlaying);
         Assert.Equal(paused.z + 1f, TheBall.transform.position.z, 1);
 
+        // Home during the countdown ends the game for good.
         Host.Click("PauseSprite");
+        Host.Click("ContinueSprite");
         Host.Click("HomeSprite");
         Assert.False(Host.IsOpened(ViewNames.PLAY_VIEW));
+        Host.Frames(200);
         Assert.Equal(GameState.GAME_END, Game.m_curState);
         Assert.True(Host.IsOpened(ViewNames.DEATH_VIEW));
     }

@@ -92,6 +92,11 @@ public class StartTests
         Assert.Equal("Level 1", Host.Label("SelectLevelName"));
         Assert.NotNull(GameObject.Find("Level1(Clone)"));
         Assert.Null(GameObject.Find("Level2(Clone)"));
+        // The level already shown keeps its scene.
+        Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventNames.CREATELEVEL, 1));
+        Host.Frames(1);
+        Assert.NotNull(GameObject.Find("Level1(Clone)"));
+        Assert.NotNull(GameObject.Find("Level1Model(Clone)"));
         Assert.Empty(EngineLoop.ScriptExceptions);
     }
 
