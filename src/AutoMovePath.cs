@@ -85,15 +85,15 @@ public class AutoMovePath
         }
         points[0] = this.transform.position;
 
-        // Returns Vector3.zero when the path is finished; a real target at the world origin is
-        // read the same way.
+        // GetAutoTargetPoint returns Vector3.zero when the path is finished.
         pathPoint = Bezier.GetPathByPositions(points.ToArray(), 3);
     }
 
     public Vector3 GetAutoPlayMovement(out Quaternion rotate)
     {
         Vector3 tagetPoint = GetAutoTargetPoint();
-        if (tagetPoint != Vector3.zero)
+        // A point at the world origin is a real target while the path is not finished.
+        if (tagetPoint != Vector3.zero || tagetPointIndex < pathPoint.Length)
         {
             Vector3 direction = tagetPoint - transform.position;
             Vector3 moveDir = direction.normalized;

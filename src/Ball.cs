@@ -219,7 +219,7 @@ public class Ball : MonoBehaviour
     void SwtichBallState(object ballstate)
     {
         // Once the ball is dead, no event can change its state, so the death plays through.
-        if (CurrentState != BallState.CrashDie && CurrentState != BallState.DropDie)
+        if (CurrentState != BallState.CrashDie && CurrentState != BallState.DropDie && CurrentState != BallState.Stumbledeath)
         {
             ChangeStateTo((BallState) ballstate);
         }
@@ -603,7 +603,8 @@ public class Ball : MonoBehaviour
             // more negative. The landing check below ends the fall.
             transform.position -= new Vector3(0, m_fVelocity*Time.deltaTime, 0);
         }
-        if (m_fVelocity <= 0)
+        // A point at or below the start has no rise: the ball goes straight to the downward part.
+        if (m_fVelocity <= 0 || (m_JumpProcess == JumpToPointProcessState.ToIntermediate && m_fAcceleratedSpeed <= 0))
         {
             m_JumpProcess = JumpToPointProcessState.ToEnd;
             // Resetting both values to -1 makes the next frame compute the second half, from the
@@ -633,8 +634,9 @@ public class Ball : MonoBehaviour
         // Uses h = a*t*t/2 with a fall distance equal to the height gained, so a = 2h/t^2. For h=2
         // and t=0.5 this gives a=16, and the start velocity a*t is 8.
         m_fAcceleratedSpeed = (2*heighty)/(time*time);
-        // A target at or below the start makes a non-positive, so the velocity is set to 0. The
-        // next frame then finds m_fVelocity <= 0 and switches straight to the downward part.
+        // A target at or below the start makes a non-positive, so the velocity is set to 0. On
+        // the way up the ball then switches straight to the downward part; on the way down the
+        // negative acceleration makes the fall.
         if (m_fAcceleratedSpeed > 0)
         {
             m_fVelocity = m_fAcceleratedSpeed*time;

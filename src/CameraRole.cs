@@ -133,7 +133,7 @@ public class CameraRole : MonoBehaviour
             {
                 if (transform.position != targetPos)
                 {
-                    transform.position = Vector3.MoveTowards(transform.localPosition, Ball.theBall.transform.position + targetPos, moveSpeed * Time.deltaTime);
+                    transform.position = Vector3.MoveTowards(transform.position, Ball.theBall.transform.position + targetPos, moveSpeed * Time.deltaTime);
                 }
 
                 Quaternion target = Quaternion.LookRotation(Ball.theBall.transform.position + lookAtPos - transform.position);
@@ -233,7 +233,7 @@ public class CameraRole : MonoBehaviour
             tweenPos.duration = moveSpeed;
             tweenPos.ResetToBeginning();
             tweenPos.Play(true);
-            tweenRota.from = new Vector3(rotX, rotY, transform.localRotation.z);
+            tweenRota.from = new Vector3(rotX, rotY, transform.localEulerAngles.z);
             tweenRota.to = lookAtPos;
             tweenRota.duration = rotateSpeed;
             tweenRota.ResetToBeginning();

@@ -25,9 +25,9 @@ public class DangerTipTrigger : BaseTriggerBox
         // Stays hidden until a collider named "Startcollider" is reported.
         triggerObj.SetActive(false);
 
-        // Every DangerTipTrigger listens to the shared GetCollect event, so one box's colliders
-        // toggle every instance.
-        EventDispatcher.Instance.AddListenerTrigger(EventNameList.GetCollect, TriggerAction);
+        // Every DangerTipTrigger listens to the shared TriggerDangerTip event and takes only its
+        // own colliders.
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerDangerTip, TriggerAction);
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public class DangerTipTrigger : BaseTriggerBox
         base.TriggerEnter(collider);
         if (collider)
         {
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.GetCollect, collider);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.TriggerDangerTip, collider);
         }
     }
 
@@ -93,15 +93,23 @@ public class DangerTipTrigger : BaseTriggerBox
         base.TriggerStay(collider);
         if (collider)
         {
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.GetCollect, collider);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.TriggerDangerTip, collider);
         }
+    }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerDangerTip, TriggerAction);
     }
 
     void TriggerAction(object data)
     {
         Collider collider = data as Collider;
-        // Colliders with other names, and a null payload such as the one a coin sends, change
-        // nothing.
+        // Another box's colliders, colliders with other names and a null payload change nothing.
+        if (!collider || collider.transform.parent != transform)
+        {
+            return;
+        }
         if (collider && collider.name == "Startcollider")
         {
             triggerObj.SetActive(true);

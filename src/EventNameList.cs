@@ -49,7 +49,7 @@ public enum EventNameList
     OverElement,
     PathProgress,
     GetCollect,
-    TriggerDangerTip = 2026,
+    TriggerDangerTip,
     Refresh_LevelProcess,
     ResetScoreNull,
     ResetSceneAnim,

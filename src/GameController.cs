@@ -279,9 +279,6 @@ public class GameController : MonoBehaviour
 	}
 
 	private void GetCollect(object eventdata) {
-		// A coin sends no payload; DangerTipTrigger's colliders share this event and collect nothing.
-		if (eventdata != null)
-			return;
 		SelectLevelDataModule selectLevelDataModule = Singleton<DataModuleManager>.GetSingleton().GetDataModule<SelectLevelDataModule> (DataNames.SelectLevelDataModule);
 		SelectLevelData levelData = selectLevelDataModule.GetLevelDataByCurId();
 		levelData.SetCollect (1);

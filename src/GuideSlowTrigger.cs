@@ -22,10 +22,11 @@ public class GuideSlowTrigger : BaseTriggerBox
 
     void slowSpeed()
     {
-        // Bounds check still falls through to the decrement below.
+        // Out of bounds, the speed stays as it is.
         if(GameController.ROLE_SPEED >= 5f || GameController.ROLE_SPEED <= 1 )
         {
             CancelInvoke("slowSpeed");
+            return;
         }
 
         GameController.ROLE_SPEED--;

@@ -44,6 +44,11 @@ public class PathTriggerFly : BaseTriggerBox
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerFly, TriggerAction);
+    }
+
     public override void Read(string info)
     {
         data = JsonUtility.FromJson<Tile_PathFlyData>(info);

@@ -26,7 +26,11 @@ public class PathTrigger_Glowworm : BaseTriggerBox
 
     void OnEnable()
     {
-        // A new instance is made on every enable, and the old one is not destroyed.
+        // A new instance is made on every enable, and the old one is destroyed.
+        if (glowWorm)
+        {
+            Destroy(glowWorm);
+        }
         glowWorm = Instantiate(glowWormprefab, startPos.position, Quaternion.identity) as GameObject;
         glowWorm.SetActive(true);
     }
@@ -36,6 +40,12 @@ public class PathTrigger_Glowworm : BaseTriggerBox
         base.Initialize();
 
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.LongPress, LongPressControl);
+    }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, LongPressControl);
+        Destroy(glowWorm);
     }
 
     void DistanceInspection()

@@ -30,6 +30,12 @@ public class PathTrigger_LongPress : BaseTriggerBox
         _isDrop = false;
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.LongPress, SwitchLongPress);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.StartTrigger, SwitchTrigger);
+    }
+
     public override void TriggerStay(Collider collider)
     {
         base.TriggerStay(collider);

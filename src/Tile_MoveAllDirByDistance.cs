@@ -106,8 +106,7 @@ public class Tile_MoveAllDirByDistance : BaseTile
                 // Time is how long the ball takes to cover moveBallDistance. For example, 10 / 5
                 // gives 2 s, and a TileMoveDistance of 4 then moves 2 units per second.
                 m_allTime = data.moveBallDistance / GameController.ROLE_SPEED;
-                // The step uses only the trigger frame's deltaTime and is reused unchanged every
-                // later frame.
+                // The step is worked out again each frame from that frame's deltaTime.
                 m_speed = (data.TileMoveDistance / m_allTime * Time.deltaTime);
                 _tileState = Tile_MoveAllDirState.Move;
             }
@@ -116,7 +115,9 @@ public class Tile_MoveAllDirByDistance : BaseTile
         if (_tileState == Tile_MoveAllDirState.Move)
         {
             //计算出来每一帧移动的距离
-            m_curDistance += m_speed;
+            m_speed = (data.TileMoveDistance / m_allTime * Time.deltaTime);
+            // A negative distance moves the other way; the distance covered still counts up.
+            m_curDistance += Mathf.Abs(m_speed);
             //移动该方块
             if (data.MoveDirection == TileDirection.Down)
             {

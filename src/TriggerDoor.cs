@@ -25,7 +25,7 @@ public class TriggerDoor : BaseTriggerBox
         base.Initialize();
     }
     /// <summary>
-    /// Awake is the only place that registers these listeners, and Reset removes them.
+    /// Awake is the only place that registers these listeners, and OnDestroy removes them.
     /// </summary>
     void Awake()
     {
@@ -40,6 +40,12 @@ public class TriggerDoor : BaseTriggerBox
     public override void Reset()
     {
         base.Reset();
+        // The door is new again: no key, and the first contact only warns.
+        haveKey = false;
+        transferState = DoorTransferState.Warning;
+    }
+    void OnDestroy()
+    {
         CancelEvent();
     }
     public override void Read(string info)

@@ -58,8 +58,11 @@ public class TriggerFallingBlock : BaseTriggerBox
     IEnumerator waiteDrop(GameObject fallingObj, float time)
     {
         yield return new WaitForSeconds(time);
-        // A second entry adds the same block again, so it falls twice as fast.
-        m_fallingList.Add(fallingObj);
+        // A second entry does not add a falling block again.
+        if (!m_fallingList.Contains(fallingObj))
+        {
+            m_fallingList.Add(fallingObj);
+        }
     }
 
     public override void UpdateElement()
@@ -83,10 +86,12 @@ public class TriggerFallingBlock : BaseTriggerBox
     public override void Reset()
     {
         base.Reset();
+        // Falling blocks stop, and the drops still waiting are called off.
+        m_fallingList.Clear();
+        CoroutineManager.DestroyCoroutine(CoroutineManagerType.FALLING_BLOCK);
 
         foreach(GameObject go in m_blockPosDic.Keys)
         {
-            // Blocks still in the falling list keep moving after Reset.
             go.transform.position = m_blockPosDic[go];
         }
     }

@@ -12,8 +12,13 @@ public class TriggerFly : BaseTriggerBox
     {
         base.Initialize();
         PathPreafab.SetActive(false);
-        // Shared TriggerFly event: every TriggerFly instance reacts to every box's collider.
+        // Shared TriggerFly event: each TriggerFly instance takes only its own colliders.
         EventDispatcher.Instance.AddListenerTrigger(EventNameList.TriggerFly, TriggerAction);
+    }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerFly, TriggerAction);
     }
 
     public override void TriggerEnter(Collider collider)
@@ -27,7 +32,11 @@ public class TriggerFly : BaseTriggerBox
 
     void TriggerAction(object data)
     {
-        // Shown for any payload, including colliders that match neither name.
+        if (data is Collider && ((Collider)data).transform.parent != transform)
+        {
+            return;
+        }
+        // Shown for any payload of this box, including colliders that match neither name.
         PathPreafab.SetActive(true);
         Collider collider = data as Collider;
         if (collider && (collider.name == "Trigger"))

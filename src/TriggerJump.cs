@@ -15,6 +15,11 @@ public class TriggerJump : BaseTriggerBox
 
     }
 
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.TriggerJump, SwitchTrigger);
+    }
+
     void SwitchTrigger(object data)
     {
         _collider = data as Collider;

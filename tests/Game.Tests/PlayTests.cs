@@ -158,7 +158,7 @@ public class PlayTests
         Assert.Equal(BallState.Move, TheBall.CurrentState);
         Assert.False(Host.IsOpened(ViewNames.GUIDE_VIEW));
         Assert.Equal(1f, LevelData.levelTempProgress);
-        // The danger tip's colliders share GetCollect with the coins but collect nothing.
+        // The danger tip's colliders collect nothing.
         Assert.Equal(3, LevelData.GetCollect());
         Assert.Equal(new[] { "FinishLevel 1", "LEVEL0PERCENT 100" }, UmengUtils.m_builder.SentEvents.Skip(sent).Where(e => !e.StartsWith("LEVEL0KEY")));
         Assert.Empty(EngineLoop.ScriptExceptions);
@@ -208,6 +208,13 @@ public class PlayTests
         Assert.True(RunUntil(() => !door.gameObject.activeSelf));
         Assert.Null(GameObject.Find("3DUIModelKey101"));
         Assert.Equal(BallState.Move, TheBall.CurrentState);
+
+        // Reset makes the door new: it forgets the key, warns at the first contact and crashes at the next.
+        door.Reset();
+        door.TriggerEnter(TheBall);
+        Assert.Equal(BallState.Move, TheBall.CurrentState);
+        door.TriggerEnter(TheBall);
+        Assert.Equal(BallState.CrashDie, TheBall.CurrentState);
     }
 
     [Fact]
@@ -218,6 +225,13 @@ public class PlayTests
         Assert.True(RunUntil(() => TheBall.CurrentState == BallState.CrashDie));
         Assert.Equal(8f + 38f, TheBall.transform.position.z, 3);
         Assert.InRange(TheBall.transform.position.x, 14.9f, 15.3f);
+
+        // After Reset the door still hears its key and takes it at the first contact.
+        TriggerDoor door = Element<TriggerDoor>();
+        door.Reset();
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.GetKey, new Trigger_KeyData { iKeyId = 1 });
+        door.TriggerEnter(TheBall);
+        Assert.True(door.transform.Find("modelFly").gameObject.activeSelf);
     }
 
     [Fact]
@@ -323,6 +337,13 @@ public class PlayTests
         Assert.Equal(restY, blocks.GetChild(2).position.y);
         Host.Frames(30);
         Assert.True(blocks.GetChild(2).position.y < restY);
+
+        // Reset puts the blocks back to stay, the falling ones and those still waiting to drop.
+        Element<TriggerFallingBlock>().TriggerEnter(TheBall);
+        Host.Frames(1);
+        Element<TriggerFallingBlock>().Reset();
+        Host.Frames(30);
+        Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(restY, blocks.GetChild(i).position.y));
     }
 
     [Fact]
@@ -589,5 +610,66 @@ public class PlayTests
         Assert.True(RunUntil(() => TheBall.trailState == Ball.MoveTrailState.None, 12));
         Assert.Equal(6f, TheBall.transform.position.x, 4);
         Assert.True(TheBall.transform.position.z > 8f + 8f);
+    }
+
+    [Fact]
+    public void AMovingTileCoversItsDistanceInItsTimeWhateverTheFramesAndEitherWay()
+    {
+        StartLevel(2, auto: true);
+        Tile_MoveAllDirByDistance rising = Element<Tile_MoveAllDirByDistance>();
+        // Down by -1 is up by 1: 2 units of the ball's run, 0.4 s at speed 5.
+        rising.data.MoveDirection = TileDirection.Down;
+        rising.data.TileMoveDistance = -1f;
+        float restY = rising.transform.localPosition.y;
+        Assert.True(RunUntil(() => rising._tileState == Tile_MoveAllDirByDistance.Tile_MoveAllDirState.Move));
+        Time.timeScale = 0.5f;
+        Assert.InRange(FramesUntil(() => rising._tileState == Tile_MoveAllDirByDistance.Tile_MoveAllDirState.End), 45, 47);
+        Time.timeScale = 1f;
+        Assert.Equal(restY + 1f, rising.transform.localPosition.y, 1);
+    }
+
+    [Fact]
+    public void ARestartLeavesNoListenerOnADestroyedElement()
+    {
+        foreach (int level in new[] { 1, 2 })
+        {
+            StartLevel(level, auto: true);
+            Host.Frames(60);
+            Singleton<EventSystem>.GetSingleton().DispatchEvent(new EventObject(EventNames.GameRestart));
+            Host.Frames(1);
+            object listeners = typeof(EventDispatcher).GetField("m_listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(EventDispatcher.Instance);
+            foreach (Delegate d in ((Dictionary<EventNameList, Action<object>>)listeners).Values)
+            {
+                Assert.All(d.GetInvocationList(), l => Assert.False(l.Target is UnityEngine.Object o && o == null, l.Method.DeclaringType + "." + l.Method.Name));
+            }
+        }
+    }
+
+    [Fact]
+    public void NewCameraInFixedBallModeClosesOnTheBallWhereverItsParentStands()
+    {
+        StartLevel(auto: true, newCamera: true);
+        CameraRole role = Camera.main.GetComponent<CameraRole>();
+        Element<TriggerMoveCamera>().data.moveType = Trigger_MoveCameraType.FixedBall;
+        Transform parent = new GameObject("offset").transform;
+        parent.position = new Vector3(3, 0, 0);
+        role.transform.parent = parent;
+        Assert.True(RunUntil(() => role.MoveType == Trigger_MoveCameraType.FixedBall));
+        Vector3 offset = GameDataModule.m_ListMoveCameraData[2].toPos;
+        role.transform.position = TheBall.transform.position + offset + Vector3.up;
+        Host.Frames(60);
+        Assert.True(Vector3.Distance(TheBall.transform.position + offset, role.transform.position) < 0.2f);
+    }
+
+    [Fact]
+    public void AJumpToAPointBelowTheBallComesDownOnIt()
+    {
+        StartLevel(auto: true);
+        Host.Frames(5);
+        Vector3 begin = TheBall.transform.position;
+        Vector3 end = begin + new Vector3(0, -1f, 4f);
+        TheBall.JumpToPoint(begin, begin + new Vector3(0, -0.5f, 2f), end, true, 0f, Vector3.forward, TurnDirection.FRONT);
+        Assert.True(RunUntil(() => TheBall.CurrentState != BallState.JumpToPoint, 120));
+        Assert.Equal(end.y, TheBall.transform.position.y, 3);
     }
 }
