@@ -106,8 +106,6 @@ public class Tile_MoveAllDirByDistance : BaseTile
                 // Time is how long the ball takes to cover moveBallDistance. For example, 10 / 5
                 // gives 2 s, and a TileMoveDistance of 4 then moves 2 units per second.
                 m_allTime = data.moveBallDistance / GameController.ROLE_SPEED;
-                // The step is worked out again each frame from that frame's deltaTime.
-                m_speed = (data.TileMoveDistance / m_allTime * Time.deltaTime);
                 _tileState = Tile_MoveAllDirState.Move;
             }
         }
@@ -115,6 +113,7 @@ public class Tile_MoveAllDirByDistance : BaseTile
         if (_tileState == Tile_MoveAllDirState.Move)
         {
             //计算出来每一帧移动的距离
+            // Each frame's step comes from that frame's deltaTime.
             m_speed = (data.TileMoveDistance / m_allTime * Time.deltaTime);
             // A negative distance moves the other way; the distance covered still counts up.
             m_curDistance += Mathf.Abs(m_speed);

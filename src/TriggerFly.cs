@@ -32,7 +32,7 @@ public class TriggerFly : BaseTriggerBox
 
     void TriggerAction(object data)
     {
-        if (data is Collider && ((Collider)data).transform.parent != transform)
+        if (data is Collider entered && entered.transform.parent != transform)
         {
             return;
         }
